@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+
+namespace ActGame 
+{
+	class MySt 
+	{
+		public int mSt;
+		public int mStSub;
+
+		public void setSt(int aSt)
+		{
+			mSt = aSt;
+			mStSub =0;
+		}
+		public int getSt() { return mSt; }
+		public void nextStSub()
+		{
+			mStSub ++;
+		}
+	}
+}
