@@ -43,9 +43,9 @@ namespace ActGame {
 				if (aEnemyB.getSt() == MyEnemyB.stDame) {
 					mMeshDame.draw(aD3dDev);
 				}
-				if (aEnemyB.getSt() == MyEnemyB.stFlyUp ||
-					aEnemyB.getSt() == MyEnemyB.stFlyDw ||
-					aEnemyB.getSt() == MyEnemyB.stEnd) {
+				if (aEnemyB.getSt() == MyEnemyB.stStp ||
+					aEnemyB.getSt() == MyEnemyB.stIdo ||
+					aEnemyB.getSt() == MyEnemyB.stAtWk) {
 					if (0 <= aEnemyB.getCount() &&
 						aEnemyB.getCount() <= 4) {
 						mMeshIdo1.draw(aD3dDev);

@@ -87,7 +87,7 @@ namespace ActGame {
 
 			MyEnemyB enmyB = new MyEnemyB();
 			enmyB.init();
-			enmyB.setSt(MyEnemyB.stEnd);
+			enmyB.setSt(MyEnemyB.stAtWk);
 			enmyB.setPos(new Microsoft.DirectX.Vector3(10f, 20f, 0f));
 			enmyB.setRot(new Microsoft.DirectX.Vector3(-1f, 0f, 0f));
 			enmyBList.Add(enmyB);

@@ -87,7 +87,7 @@ namespace ActGame
 			
 			if ( mStSub == 0)
 			{
-				taxis.setSt(MyTAxis.stJump);
+				taxis.setSt(MyTAxis.stHaji);
 				nextStSub();
 			}
 			else if ( mStSub == 1 )
@@ -95,13 +95,13 @@ namespace ActGame
 				if ( aKey.getOn(aKey.keyUp )  == true ||
 				     aKey.getOn(aKey.keyDn )  == true )
 				{
-					if ( taxis.getSt() == MyTAxis.stJump )
+					if ( taxis.getSt() == MyTAxis.stHaji )
 					{
-						taxis.setSt(MyTAxis.stYokoJump);
+						taxis.setSt(MyTAxis.stOwa);
 						curselSe.play();
 					}else
 					{
-						taxis.setSt(MyTAxis.stJump);
+						taxis.setSt(MyTAxis.stHaji);
 						curselSe.play();
 					}
 				}
@@ -125,7 +125,7 @@ namespace ActGame
 			{
 				if ( fade.getSt() == 1 )
 				{
-					if ( taxis.getSt() == MyTAxis.stJump )
+					if ( taxis.getSt() == MyTAxis.stHaji )
 					{
 						setSt(stNext);
 						moveStNot();

@@ -50,17 +50,17 @@ class MyPlayerDraw{
         mMeshTati.draw(aD3dDev);
       }else if(aPlayer.getSt() == MyPlayer.stJump){
         mMeshJump.draw(aD3dDev);
-      }else if(aPlayer.getSt() == MyPlayer.stDown1){
+      }else if(aPlayer.getSt() == MyPlayer.stDame){
         mMeshDown1.draw(aD3dDev);
-      }else if(aPlayer.getSt() == MyPlayer.stDown2){
+      }else if(aPlayer.getSt() == MyPlayer.stDown){
         mMeshDown2.draw(aD3dDev);
-      }else if(aPlayer.getSt() == MyPlayer.stDown3){
+      }else if(aPlayer.getSt() == MyPlayer.stOki){
         mMeshDown1.draw(aD3dDev);
       }else if(aPlayer.getSt() == MyPlayer.stShot){
         mMeshShot.draw(aD3dDev);
-      }else if(aPlayer.getSt() == MyPlayer.stKri){
+      }else if(aPlayer.getSt() == MyPlayer.stKuri){
         mMeshKuri.draw(aD3dDev);
-      }else if(aPlayer.getSt() == MyPlayer.stIdo1 || aPlayer.getSt() == MyPlayer.stIdo2){
+      }else if(aPlayer.getSt() == MyPlayer.stIdo || aPlayer.getSt() == MyPlayer.stAtWk){
         if(0 <= aPlayer.getCount() && aPlayer.getCount() <= 4){
           mMeshIdo1.draw(aD3dDev);
         }else{

@@ -4,6 +4,8 @@ namespace ActGame
 {
 	class MySt 
 	{
+		public const int stNull = 0;
+		public const int stStart = 0;
 		public int mSt;
 		public int mStSub;
 
