@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX.DirectInput;
 using Xunit;
@@ -44,6 +46,27 @@ namespace ActGame.Tests {
         mKey.update(new KeyboardState(aHeld));
         mMove(mKey);
         mDraw(D3d);
+      }
+    }
+    // 場面の中のもの (自機、敵のリストなど) を見る
+    public static T get<T>(object aObj, string aField) {
+      return (T)aObj.GetType().GetField(aField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aObj);
+    }
+    public static MySceneStage stage() {
+      MySceneStage stage = new MySceneStage();
+      Assert.True(stage.load(D3d, Snd));
+      stage.init();
+      return stage;
+    }
+    // 自機を各ゲートの手前に置き、矢印キーで歩いて入る (aGates 番目のエリアまで)
+    public void enter(MySceneStage aStage, int aGates) {
+      Vector3[] before = { new Vector3(990, 0, 25), new Vector3(1050, 0, 1040), new Vector3(2090, 0, 1100),
+                           new Vector3(2175, 0, 2140), new Vector3(3240, 0, 2200) };
+      Key[] way = { Key.RightArrow, Key.UpArrow, Key.RightArrow, Key.UpArrow, Key.RightArrow };
+      MyPlayer plyr = get<MyPlayer>(aStage, "plyr");
+      for (int i = get<int>(aStage, "bkNumber"); i < aGates; i++) {
+        plyr.setPos(before[i]);
+        until(() => get<int>(aStage, "bkNumber") == i + 1, 20, way[i]);
       }
     }
     // 条件が成り立つまで進め、かかったフレーム数を返す

@@ -94,9 +94,9 @@ namespace ActGame {
 		/// </summary>
 		public void setTo() {
 			if (getSt() == stDw) {
-				setSt(stUp);
+				setSt(stDwToUp);
 			} else if (getSt() == stUp) {
-				setSt(stDw);
+				setSt(stUpToDw);
 			}
 		}
 
