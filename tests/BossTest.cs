@@ -5,15 +5,10 @@ using Xunit;
 
 namespace ActGame.Tests {
   // ジョブ 6: ボスとクリア
-  public class BossTest {
-    MySceneStage stage = Play.stage();
-    Play play;
-    MyPlayer plyr;
+  public class BossTest : StageFixture {
     MyEnemyC boss;
 
     public BossTest() {
-      play = new Play(stage.move, stage.draw);
-      plyr = Play.get<MyPlayer>(stage, "plyr");
       play.enter(stage, 5);
       boss = Play.get<List<MyEnemyC>>(stage, "enmyCList")[0];
     }
@@ -31,47 +26,43 @@ namespace ActGame.Tests {
 
     [Fact]
     public void bossTakesEightHitsAndItsDefeatRunsTheClearToTheEnd() {
-      using (Sound snd = new Sound()) {
-        for (int hp = 7; hp > 0; hp--) {
-          hit(hp);
-          play.until(() => boss.getSt() == MyEnemyC.stDown, 200);
-          play.until(() => boss.getSt() == MyEnemyC.stOki, 100);
-        }
-        Assert.Contains("play Media/Se/p_down.wav\nplay Media/Se/tc_oki.wav", snd.Text.Replace("\r", ""));
-        hit(0);
-        play.until(() => stage.getSt() == MySceneStage.stKuri, 200);
-        Assert.Contains("play Media/Se/tc_bom.wav", snd.Text);
-        Assert.Empty(Play.get<List<MyEnemyC>>(stage, "enmyCList"));
-        Assert.Single(Play.get<List<MyBomC>>(stage, "bomCList"));
-
-        int yoin = play.until(() => snd.Text.Contains("clr.wav"), 200);
-        Assert.Equal(119, yoin);
-        Assert.Contains("stop Media/Bgm/boss.wav\nplay Media/Se/clr.wav", snd.Text.Replace("\r", ""));
-        Assert.Equal(MyPlayer.stKuri, plyr.getSt());
-        Assert.Equal(MyCam.stKuri, Play.get<MyCam>(stage, "cam").getSt());
-        Assert.Equal(MyKuri.stStart, Play.get<MyKuri>(stage, "kuri").getSt());
-        Assert.Equal(599, yoin + play.until(() => stage.getSt() == MySceneStage.stFOut, 600));
-        play.until(() => stage.getSt() == MySceneStage.stNot, 40);
+      for (int hp = 7; hp > 0; hp--) {
+        hit(hp);
+        play.until(() => boss.getSt() == MyEnemyC.stDown, 200);
+        play.until(() => boss.getSt() == MyEnemyC.stOki, 100);
       }
+      Assert.Contains("play Media/Se/p_down.wav\nplay Media/Se/tc_oki.wav", snd.Text.Replace("\r", ""));
+      hit(0);
+      play.until(() => stage.getSt() == MySceneStage.stKuri, 200);
+      Assert.Contains("play Media/Se/tc_bom.wav", snd.Text);
+      Assert.Empty(Play.get<List<MyEnemyC>>(stage, "enmyCList"));
+      Assert.Single(Play.get<List<MyBomC>>(stage, "bomCList"));
+
+      int yoin = play.until(() => snd.Text.Contains("clr.wav"), 200);
+      Assert.Equal(119, yoin);
+      Assert.Contains("stop Media/Bgm/boss.wav\nplay Media/Se/clr.wav", snd.Text.Replace("\r", ""));
+      Assert.Equal(MyPlayer.stKuri, plyr.getSt());
+      Assert.Equal(MyCam.stKuri, Play.get<MyCam>(stage, "cam").getSt());
+      Assert.Equal(MyKuri.stStart, Play.get<MyKuri>(stage, "kuri").getSt());
+      Assert.Equal(599, yoin + play.until(() => stage.getSt() == MySceneStage.stFOut, 600));
+      play.until(() => stage.getSt() == MySceneStage.stNot, 40);
     }
 
     [Fact]
     public void angryBossRisesOverThePlayersPlaceAndPressesIt() {
-      using (Sound snd = new Sound()) {
-        for (int hp = 7; hp >= 2; hp--) {
-          hit(hp);
-        }
-        Assert.Equal(MyEnemyC.stAiAng, boss.getStAi());
-        play.until(() => boss.getSt() == MyEnemyC.stPrsU, 300);
-        Assert.Contains("play Media/Se/tc_prsido.wav", snd.Text);
-        Vector3 place = plyr.getPos();
-        play.until(() => boss.getSt() == MyEnemyC.stPrsS, 40);
-        Assert.Equal(new[] { place.X, 30f, place.Z }, new[] { boss.getPos().X, boss.getPos().Y, boss.getPos().Z });
-        play.until(() => boss.getSt() == MyEnemyC.stPrsP, 60);
-        Assert.Equal(0, boss.getPos().Y);
-        Assert.Contains("play Media/Se/tc_prs.wav", snd.Text);
-        play.until(() => plyr.getSt() == MyPlayer.stDame, 60);   // 押し潰された自機がダメージ
+      for (int hp = 7; hp >= 2; hp--) {
+        hit(hp);
       }
+      Assert.Equal(MyEnemyC.stAiAng, boss.getStAi());
+      play.until(() => boss.getSt() == MyEnemyC.stPrsU, 300);
+      Assert.Contains("play Media/Se/tc_prsido.wav", snd.Text);
+      Vector3 place = plyr.getPos();
+      play.until(() => boss.getSt() == MyEnemyC.stPrsS, 40);
+      Assert.Equal(new[] { place.X, 30f, place.Z }, new[] { boss.getPos().X, boss.getPos().Y, boss.getPos().Z });
+      play.until(() => boss.getSt() == MyEnemyC.stPrsP, 60);
+      Assert.Equal(0, boss.getPos().Y);
+      Assert.Contains("play Media/Se/tc_prs.wav", snd.Text);
+      play.until(() => plyr.getSt() == MyPlayer.stDame, 60);   // 押し潰された自機がダメージ
     }
   }
 }

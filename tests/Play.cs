@@ -52,12 +52,6 @@ namespace ActGame.Tests {
     public static T get<T>(object aObj, string aField) {
       return (T)aObj.GetType().GetField(aField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aObj);
     }
-    public static MySceneStage stage() {
-      MySceneStage stage = new MySceneStage();
-      Assert.True(stage.load(D3d, Snd));
-      stage.init();
-      return stage;
-    }
     // 自機を各ゲートの手前に置き、矢印キーで歩いて入る (aGates 番目のエリアまで)
     public void enter(MySceneStage aStage, int aGates) {
       Vector3[] before = { new Vector3(990, 0, 25), new Vector3(1050, 0, 1040), new Vector3(2090, 0, 1100),
@@ -77,6 +71,24 @@ namespace ActGame.Tests {
       }
       Assert.Fail("not reached in " + aMax + " frames");
       return aMax;
+    }
+  }
+
+  // FrmMain と同じく読み込んで始めたステージ
+  public abstract class StageFixture : IDisposable {
+    internal Sound snd = new Sound();
+    internal MySceneStage stage = new MySceneStage();
+    internal Play play;
+    internal MyPlayer plyr;
+
+    protected StageFixture() {
+      Assert.True(stage.load(Play.D3d, Play.Snd));
+      stage.init();
+      play = new Play(stage.move, stage.draw);
+      plyr = Play.get<MyPlayer>(stage, "plyr");
+    }
+    public void Dispose() {
+      snd.Dispose();
     }
   }
 }
