@@ -37,11 +37,15 @@ namespace Microsoft.DirectX.DirectInput {
   public class Device {
     IntPtr mDisplay;
     byte[] mSeen = new byte[32];
+    Dictionary<Key, int> mCodes = new Dictionary<Key, int>(); // キー → X のキーコード
 
     public Device(Guid aDevice) { }
 
     public void Acquire() {
       mDisplay = open();
+      foreach (Key key in Enum.GetValues(typeof(Key))) {
+        mCodes[key] = XKeysymToKeycode(mDisplay, (UIntPtr)(uint)key);
+      }
       IntPtr pollDisplay = open();
       Thread poll = new Thread(() => {
         byte[] keys = new byte[32];
@@ -67,9 +71,8 @@ namespace Microsoft.DirectX.DirectInput {
         }
       }
       List<Key> down = new List<Key>();
-      foreach (Key key in Enum.GetValues(typeof(Key))) {
-        int code = XKeysymToKeycode(mDisplay, (UIntPtr)(uint)key);
-        if ((keys[code / 8] & (1 << (code % 8))) != 0) down.Add(key);
+      foreach (KeyValuePair<Key, int> code in mCodes) {
+        if ((keys[code.Value / 8] & (1 << (code.Value % 8))) != 0) down.Add(code.Key);
       }
       return new KeyboardState(down);
     }
