@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -120,6 +121,7 @@ namespace Microsoft.DirectX.Direct3D {
       aResult = 0;
       return true;
     }
+    public void Dispose() { }
     public void Reset(params PresentParameters[] aPrm) {
       mPrm = aPrm[0];
       if (DeviceReset != null) DeviceReset(this, EventArgs.Empty);
@@ -135,13 +137,17 @@ namespace Microsoft.DirectX.Direct3D {
   }
 
   public class Mesh {
-    // X ファイルを読み、既定のマテリアルを一つ返す
+    // X ファイルを読み、TextureFilename { "名前"; } ごとにマテリアルを一つ返す (無ければ既定のマテリアルを一つ)
     public static Mesh FromFile(string aFile, MeshFlags aFlags, Device aDevice, out ExtendedMaterial[] aMaterials) {
       byte[] data = Device.read(aFile);
       if (data.Length < 4 || Encoding.ASCII.GetString(data, 0, 4) != "xof ") {
         throw new GraphicsException(aFile + " is not an X file");
       }
-      aMaterials = new ExtendedMaterial[1];
+      MatchCollection textures = Regex.Matches(Encoding.ASCII.GetString(data), "TextureFilename\\s*\\{\\s*\"([^\"]*)\"");
+      aMaterials = new ExtendedMaterial[Math.Max(1, textures.Count)];
+      for (int i = 0; i < textures.Count; i++) {
+        aMaterials[i].TextureFilename = textures[i].Groups[1].Value;
+      }
       return new Mesh();
     }
     public void DrawSubset(int aSubset) { }

@@ -2,6 +2,7 @@
 // キーボード機器は作り直さない: ウィンドウのある X ディスプレイ ($DISPLAY) のキーの状態を
 // libX11 の XQueryKeymap で読む。フレームの間に押して離されたキー (xdotool key など) も
 // 見落とさないよう、別の接続で数ミリ秒ごとに読んで次の GetCurrentKeyboardState まで押下を覚えておく。
+// Unacquire でその読み取りを止め、Dispose でディスプレイへの接続を閉じる。
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -38,27 +39,40 @@ namespace Microsoft.DirectX.DirectInput {
     IntPtr mDisplay;
     byte[] mSeen = new byte[32];
     Dictionary<Key, int> mCodes = new Dictionary<Key, int>(); // キー → X のキーコード
+    volatile bool mAcquired;
 
     public Device(Guid aDevice) { }
 
     public void Acquire() {
       mDisplay = open();
+      mAcquired = true;
       foreach (Key key in Enum.GetValues(typeof(Key))) {
         mCodes[key] = XKeysymToKeycode(mDisplay, (UIntPtr)(uint)key);
       }
       IntPtr pollDisplay = open();
       Thread poll = new Thread(() => {
         byte[] keys = new byte[32];
-        while (true) {
+        while (mAcquired) {
           XQueryKeymap(pollDisplay, keys);
           lock (mSeen) {
             for (int i = 0; i < keys.Length; i++) mSeen[i] |= keys[i];
           }
           Thread.Sleep(2);
         }
+        XCloseDisplay(pollDisplay);
       });
       poll.IsBackground = true;
       poll.Start();
+    }
+
+    public void Unacquire() {
+      mAcquired = false;
+    }
+
+    public void Dispose() {
+      Unacquire();
+      if (mDisplay != IntPtr.Zero) XCloseDisplay(mDisplay);
+      mDisplay = IntPtr.Zero;
     }
 
     public KeyboardState GetCurrentKeyboardState() {
@@ -84,6 +98,7 @@ namespace Microsoft.DirectX.DirectInput {
     }
 
     [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string aName);
+    [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr aDisplay);
     [DllImport("libX11.so.6")] static extern int XQueryKeymap(IntPtr aDisplay, byte[] aKeys);
     [DllImport("libX11.so.6")] static extern byte XKeysymToKeycode(IntPtr aDisplay, UIntPtr aKeysym);
   }

@@ -17,6 +17,7 @@ namespace Microsoft.DirectX.DirectSound {
 
   public class Device {
     public void SetCooperativeLevel(Control aOwner, CooperativeLevel aLevel) { }
+    public void Dispose() { }
   }
 
   public class SecondaryBuffer {

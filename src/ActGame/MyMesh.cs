@@ -30,7 +30,7 @@ namespace ActGame {
 					(materials[i].TextureFilename != string.Empty)) {
 					// Xファイルの保存場所を切り取り
 					string s = Path.GetDirectoryName(aFileName);
-					meshTextures[i] = TextureLoader.FromFile(aDevice, s + materials[i].TextureFilename);
+					meshTextures[i] = TextureLoader.FromFile(aDevice, Path.Combine(s, materials[i].TextureFilename));
 				}
 			}
 			return true;

@@ -38,6 +38,16 @@ namespace ActGame{
             if( disposing && (components != null) ){
                 components.Dispose();
             }
+            if( disposing && (DInDev != null) ){
+                DInDev.Unacquire();
+                DInDev.Dispose();
+            }
+            if( disposing && (SndDev != null) ){
+                SndDev.Dispose();
+            }
+            if( disposing && (D3dDev != null) ){
+                D3dDev.Dispose();
+            }
             base.Dispose( disposing );
         }
 

@@ -68,7 +68,8 @@ namespace ActGame
 		}
 		public void drawKage(Device aD3dDev , MyEnemyC aEnemyC)
 		{
-			if( aEnemyC.getSt() != MyEnemyC.stPrsP &&
+			if( aEnemyC.getSt() != MyEnemyC.stNot &&
+			    aEnemyC.getSt() != MyEnemyC.stPrsP &&
 			    aEnemyC.getSt() != MyEnemyC.stDown   )
 			{
 				if ( aEnemyC.getSt() == MyEnemyC.stAtk )

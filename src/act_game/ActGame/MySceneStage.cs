@@ -617,7 +617,7 @@ namespace ActGame
                     //=========
                     //タイプAと弾
                     //=========
-                    for(int j=0; j<enmyAList.Count; j++)
+                    for(int j=0; j<enmyAList.Count && tamaList[i].getSt()==1; j++)
                     {
                         if(enmyAList[j].getSt()==1 ||
                            enmyAList[j].getSt()==2 ||
@@ -652,7 +652,7 @@ namespace ActGame
                     //=========
                     //タイプBと弾
                     //=========
-                    for(int j=0; j<enmyBList.Count; j++)
+                    for(int j=0; j<enmyBList.Count && tamaList[i].getSt()==1; j++)
                     {
                         if(enmyBList[j].getSt()==2 ||
                            enmyBList[j].getSt()==3)
@@ -685,7 +685,7 @@ namespace ActGame
                     //=========
                     //タイプCと弾
                     //=========
-                    for(int j=0; j<enmyCList.Count; j++)
+                    for(int j=0; j<enmyCList.Count && tamaList[i].getSt()==1; j++)
                     {
                         if(enmyCList[j].getSt()==1 ||
                            enmyCList[j].getSt()==2 ||
@@ -730,7 +730,7 @@ namespace ActGame
                 //=========
                 //タイプAと自機
                 //=========
-                for(int i=0; i<enmyAList.Count; i++)
+                for(int i=0; i<enmyAList.Count && plyr.getSt()!=5; i++)
                 {
                     if(enmyAList[i].getSt()==2)
                     {
@@ -759,7 +759,7 @@ namespace ActGame
                 //=========
                 //タイプBと自機
                 //=========
-                for(int i=0; i<enmyBList.Count; i++)
+                for(int i=0; i<enmyBList.Count && plyr.getSt()!=5; i++)
                 {
                     if(enmyBList[i].getSt()==3)
                     {
@@ -788,7 +788,7 @@ namespace ActGame
                 //=========
                 //タイプCと自機
                 //=========
-                for(int i=0; i<enmyCList.Count; i++)
+                for(int i=0; i<enmyCList.Count && plyr.getSt()!=5; i++)
                 {
                     if(enmyCList[i].getSt()==2 ||
                        enmyCList[i].getSt()==6 ||
