@@ -22,7 +22,7 @@ namespace ActGame {
       return mat;
     }
     public void init() {
-      setSt(MyPlayer.stTati);
+      setSt(stHaji);
     }
     public void move() {
       switch (getSt()) {
