@@ -176,30 +176,30 @@ namespace ActGame{
                 }
                 break;
             case stTitle:
-                if (scnTitle.getSt() == 4){
+                if (scnTitle.getSt() == MySceneTitle.stNext){
                     scnSt = stStage;
                     scnStage.init();
                     scnStage.move(myKey);
                 }
-                if (scnTitle.getSt() == 5){
+                if (scnTitle.getSt() == MySceneTitle.stEnd){
                     this.Close();
                     return;
                 }
                 break;
             case stStage:
-                if (scnStage.getSt() == 0){
+                if (scnStage.getSt() == MySceneStage.stNot){
                     scnSt = stEnd;
                     scnEnd.init();
                     scnEnd.move(myKey);
                 }
-                if (scnStage.getSt() == 2){
+                if (scnStage.getSt() == MySceneStage.stNotO){
                     scnSt = stTitle;
                     scnTitle.init();
                     scnTitle.move(myKey);
                 }
                 break;
             case stEnd:
-                if (scnEnd.getSt() == 0){
+                if (scnEnd.getSt() == MySceneEnd.stNot){
                     scnSt = stTitle;
                     scnTitle.init();
                     scnTitle.move(myKey);

@@ -11,7 +11,7 @@ namespace ActGame{
         }
 
         public void draw(Microsoft.DirectX.Direct3D.Device aD3dDev, MyBomP aBomP){
-            if (aBomP.getSt() != 0){
+            if (aBomP.getSt() != MyBomP.stNot){
                 Microsoft.DirectX.Matrix mat0 = aBomP.getMat();
                 for (int i = 0; i < aBomP.mMiniList.Count; i++){
                     aD3dDev.Transform.World = aBomP.mMiniList[i].getMat() * mat0;

@@ -67,20 +67,20 @@ namespace ActGame {
 				return;
 			}
 
-			fade.init(1, -10f, 30);
+			fade.init(MyFade.stBlack, -10f, 30);
 			enmyAList.Clear();
 			enmyBList.Clear();
 			enmyCList.Clear();
 
 			maker.init();
 			plyr.init();
-			plyr.setSt(9);
+			plyr.setSt(MyPlayer.stAtWk);
 			plyr.setPos(new Microsoft.DirectX.Vector3(-50f, 0f, 0f));
 			plyr.setRot(new Microsoft.DirectX.Vector3(-1f, 0f, 0f));
 
 			MyEnemyA enmyA = new MyEnemyA();
 			enmyA.init();
-			enmyA.setSt(6);
+			enmyA.setSt(MyEnemyA.stAtWk);
 			enmyA.setPos(new Microsoft.DirectX.Vector3(-25f, 0f, 0f));
 			enmyA.setRot(new Microsoft.DirectX.Vector3(-1f, 0f, 0f));
 			enmyAList.Add(enmyA);
@@ -94,7 +94,7 @@ namespace ActGame {
 
 			MyEnemyC enmyC = new MyEnemyC();
 			enmyC.init();
-			enmyC.setSt(12);
+			enmyC.setSt(MyEnemyC.stAtWk);
 			enmyC.setPos(new Microsoft.DirectX.Vector3(45f, 0f, 0f));
 			enmyC.setRot(new Microsoft.DirectX.Vector3(-1f, 0f, 0f));
 			enmyCList.Add(enmyC);
@@ -154,11 +154,11 @@ namespace ActGame {
 		private void moveStFIn(MyKey aKey) {
 			switch (mStSub) {
 				case 0:
-					fade.init(2, -10f, 30);
+					fade.init(MyFade.stBtoN, -10f, 30);
 					nextStSub();
 					break;
 				case 1:
-					if (fade.getSt() == 0) {
+					if (fade.getSt() == MyFade.stNot) {
 						setSt(stSel);
 						moveStSel(aKey);
 					}
@@ -172,7 +172,7 @@ namespace ActGame {
 		private void moveStSel(MyKey aKey) {
 			switch (mStSub) {
 				case 0:
-					maker.setSt(2);
+					maker.setSt(MyMaker.stEStart);
 					maker.move();
 					nextStSub();
 					break;
@@ -191,11 +191,11 @@ namespace ActGame {
 		private void moveStFOut() {
 			switch (mStSub) {
 				case 0:
-					fade.init(3, -10f, 30);
+					fade.init(MyFade.stNtoB, -10f, 30);
 					nextStSub();
 					break;
 				case 1:
-					if (fade.getSt() == 1) {
+					if (fade.getSt() == MyFade.stBlack) {
 						setSt(stNot);
 						moveStNot();
 					}

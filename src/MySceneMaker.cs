@@ -39,7 +39,7 @@ namespace ActGame{
             maker.init();
             maker.setSt(MyMaker.stStart);
 
-            fade.init(0, -10.0f, 30);
+            fade.init(MyFade.stNot, -10.0f, 30);
             setSt(stLogo);
         }
 
@@ -98,11 +98,11 @@ namespace ActGame{
 
         private void moveStFade(){
             if (mStSub == 0){
-                fade.init(3, -10.0f, 30);
+                fade.init(MyFade.stNtoB, -10.0f, 30);
 
                 nextStSub();
             }else if (mStSub == 1){
-                if (fade.getSt() == 1){
+                if (fade.getSt() == MyFade.stBlack){
                     setSt(stNot);
                     moveStNot();
                 }

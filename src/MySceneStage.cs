@@ -87,14 +87,14 @@ namespace ActGame
         private void moveChar(MyKey aKey)
         {
             if(
-                (plyr.getSt()==1 ||
-                 plyr.getSt()==3 ||
-                 plyr.getSt()==2)
+                (plyr.getSt()==MyPlayer.stTati ||
+                 plyr.getSt()==MyPlayer.stIdo ||
+                 plyr.getSt()==MyPlayer.stJump)
             )
             {
                 if(aKey.getOn(aKey.keyC)){
 
-                    plyr.setSt(4);
+                    plyr.setSt(MyPlayer.stShot);
 
                     MyTama t = new MyTama();
                     //発射位置を調整
@@ -105,7 +105,7 @@ namespace ActGame
                     t.init(pos, plyr.getRot());//自機位置に撃つ
                     tamaList.Add(t);
 
-                    plyrSeList[5].play();//打ったら音がでる
+                    plyrSeList[MyPlayer.seShot].play();//打ったら音がでる
                 }
             }
 
@@ -115,12 +115,12 @@ namespace ActGame
             //======================================
             //プレイ中に自機が死んだら爆発
             //======================================
-            if ((getSt()==stSel) && (plyr.getSt()==0)){
+            if ((getSt()==stSel) && (plyr.getSt()==MyPlayer.stNot)){
                 MyBomP bom = new MyBomP();
                 bom.setPos(plyr.getPos());
                 bom.init();
                 bomPList.Add(bom);
-                plyrSeList[0].play();//自機爆発の音
+                plyrSeList[MyPlayer.seBom].play();//自機爆発の音
                 setSt(stFOutO);
             }
 
@@ -135,7 +135,7 @@ namespace ActGame
             //===================
             for(int i=tamaList.Count-1; i>=0; i--)
             {
-                if(tamaList[i].getSt()==0){
+                if(tamaList[i].getSt()==MyTama.stNot){
                     tamaList.Remove(tamaList[i]);
                 }
             }
@@ -150,7 +150,7 @@ namespace ActGame
             //タイプAの消去
             for(int i=enmyAList.Count-1; i>=0; i--)
             {
-                if(enmyAList[i].getSt()==0){
+                if(enmyAList[i].getSt()==MyEnemyA.stNot){
                     MyBomA bom = new MyBomA();
                     bom.setPos(enmyAList[i].getPos());
                     bom.init();
@@ -167,7 +167,7 @@ namespace ActGame
             //敵Bの消去
             for(int i=enmyBList.Count-1; i>=0; i--)
             {
-                if(enmyBList[i].getSt()==0){
+                if(enmyBList[i].getSt()==MyEnemyB.stNot){
                     MyBomA bom = new MyBomA();
                     bom.setPos(enmyBList[i].getPos());
                     bom.init();
@@ -184,7 +184,7 @@ namespace ActGame
             //タイプCの消去
             for(int i=enmyCList.Count-1; i>=0; i--)
             {
-                if(enmyCList[i].getSt()==0){
+                if(enmyCList[i].getSt()==MyEnemyC.stNot){
                     MyBomC bom = new MyBomC();
                     bom.setPos(enmyCList[i].getPos());
                     bom.init();
@@ -207,7 +207,7 @@ namespace ActGame
             }
             for(int i=bomAList.Count-1; i>=0; i--)
             {
-                if(bomAList[i].getSt()==0){
+                if(bomAList[i].getSt()==MyBomA.stNot){
                     bomAList.Remove(bomAList[i]);
                 }
             }
@@ -218,7 +218,7 @@ namespace ActGame
             }
             for(int i=bomCList.Count-1; i>=0; i--)
             {
-                if(bomCList[i].getSt()==0){
+                if(bomCList[i].getSt()==MyBomC.stNot){
                     bomCList.Remove(bomCList[i]);
                 }
             }
@@ -229,7 +229,7 @@ namespace ActGame
             }
             for(int i=bomPList.Count-1; i>=0; i--)
             {
-                if(bomPList[i].getSt()==0){
+                if(bomPList[i].getSt()==MyBomP.stNot){
                     bomPList.Remove(bomPList[i]);
                 }
             }
@@ -240,7 +240,7 @@ namespace ActGame
             }
             for(int i=bomTList.Count-1; i>=0; i--)
             {
-                if(bomTList[i].getSt()==0){
+                if(bomTList[i].getSt()==MyBomT.stNot){
                     bomTList.Remove(bomTList[i]);
                 }
             }
@@ -251,7 +251,7 @@ namespace ActGame
             }
             for(int i=bomRList.Count-1; i>=0; i--)
             {
-                if(bomRList[i].getSt()==0){
+                if(bomRList[i].getSt()==MyBomR.stNot){
                     bomRList.Remove(bomRList[i]);
                 }
             }
@@ -528,10 +528,10 @@ namespace ActGame
         private void moveStFIn(MyKey aKey)
         {
             if(mStSub == 0){
-                fade.init(2, -5.0f, 30);
+                fade.init(MyFade.stBtoN, -5.0f, 30);
                 nextStSub();
             }else if(mStSub == 1){
-                if(fade.getSt()==0){
+                if(fade.getSt()==MyFade.stNot){
                     setSt(stSel);
                     moveStSel(aKey);
                 }
@@ -554,11 +554,11 @@ namespace ActGame
 
                     bosBgm.stop();
 
-                    plyr.setSt(8);
+                    plyr.setSt(MyPlayer.stKuri);
                     plyr.moveStKuri();
-                    cam.setSt(7);
+                    cam.setSt(MyCam.stKuri);
                     cam.moveStKuri();
-                    kuri.setSt(1);
+                    kuri.setSt(MyKuri.stStart);
                     kuri.moveStStart();
 
                     clrSe.play();
@@ -574,10 +574,10 @@ namespace ActGame
         {
             if(mStSub == 0){
                 //フェードアウト開始
-                fade.init(3, -5.0f, 30);
+                fade.init(MyFade.stNtoB, -5.0f, 30);
                 nextStSub();
             }else if(mStSub == 1){
-                if(fade.getSt()==1){
+                if(fade.getSt()==MyFade.stBlack){
                     //フェードアウトが終わったら次のシーンへ移行
                     setSt(stNot);
                     moveStNot();
@@ -588,15 +588,15 @@ namespace ActGame
         {
             if(mStSub == 0){
                 mCount=0;
-                fade.setSt(0);
+                fade.setSt(MyFade.stNot);
                 nextStSub();
             }else if(mStSub == 1){
                 mCount++;
                 if(mCount==120){
                     //フェードアウト開始
-                    fade.init(3, -5.0f, 120);
+                    fade.init(MyFade.stNtoB, -5.0f, 120);
                 }
-                if(fade.getSt()==1){
+                if(fade.getSt()==MyFade.stBlack){
                     //フェードアウトが終わったら次のシーンへ移行
                     setSt(stNotO);
                     moveStNotO();
@@ -612,17 +612,17 @@ namespace ActGame
         {
             for(int i=0; i<tamaList.Count; i++)
             {
-                if(tamaList[i].getSt()==1)
+                if(tamaList[i].getSt()==MyTama.stVis)
                 {
                     //=========
                     //タイプAと弾
                     //=========
-                    for(int j=0; j<enmyAList.Count && tamaList[i].getSt()==1; j++)
+                    for(int j=0; j<enmyAList.Count && tamaList[i].getSt()==MyTama.stVis; j++)
                     {
-                        if(enmyAList[j].getSt()==1 ||
-                           enmyAList[j].getSt()==2 ||
-                           enmyAList[j].getSt()==4 ||
-                           enmyAList[j].getSt()==5)
+                        if(enmyAList[j].getSt()==MyEnemyA.stIdo ||
+                           enmyAList[j].getSt()==MyEnemyA.stAtk ||
+                           enmyAList[j].getSt()==MyEnemyA.stNeru ||
+                           enmyAList[j].getSt()==MyEnemyA.stOdrk)
                         {
                             Vector3 vec = enmyAList[j].getHitPos() - tamaList[i].getHitPos();
                             float len = Vector3.Length(vec);
@@ -635,9 +635,9 @@ namespace ActGame
                                     enmyAList[j].setRotDame(tamaList[i].getRot());
                                 }
 
-                                tamaList[i].setSt(0);tamaList[i].moveStNot();
+                                tamaList[i].setSt(MyTama.stNot);tamaList[i].moveStNot();
 
-                                enmyAList[j].setSt(3);enmyAList[j].moveStDame(enmyASeList);
+                                enmyAList[j].setSt(MyEnemyA.stDame);enmyAList[j].moveStDame(enmyASeList);
 
                                 MyBomT t = new MyBomT();
                                 t.setPos(tamaList[i].getPos());
@@ -652,10 +652,10 @@ namespace ActGame
                     //=========
                     //タイプBと弾
                     //=========
-                    for(int j=0; j<enmyBList.Count && tamaList[i].getSt()==1; j++)
+                    for(int j=0; j<enmyBList.Count && tamaList[i].getSt()==MyTama.stVis; j++)
                     {
-                        if(enmyBList[j].getSt()==2 ||
-                           enmyBList[j].getSt()==3)
+                        if(enmyBList[j].getSt()==MyEnemyB.stIdo ||
+                           enmyBList[j].getSt()==MyEnemyB.stAtk)
                         {
                             Vector3 vec = enmyBList[j].getHitPos() - tamaList[i].getHitPos();
                             float len = Vector3.Length(vec);
@@ -668,9 +668,9 @@ namespace ActGame
                                     enmyBList[j].setRotDame(tamaList[i].getRot());
                                 }
 
-                                tamaList[i].setSt(0);tamaList[i].moveStNot();
+                                tamaList[i].setSt(MyTama.stNot);tamaList[i].moveStNot();
 
-                                enmyBList[j].setSt(4);enmyBList[j].moveStDame();
+                                enmyBList[j].setSt(MyEnemyB.stDame);enmyBList[j].moveStDame();
 
                                 MyBomT t = new MyBomT();
                                 t.setPos(tamaList[i].getPos());
@@ -685,13 +685,13 @@ namespace ActGame
                     //=========
                     //タイプCと弾
                     //=========
-                    for(int j=0; j<enmyCList.Count && tamaList[i].getSt()==1; j++)
+                    for(int j=0; j<enmyCList.Count && tamaList[i].getSt()==MyTama.stVis; j++)
                     {
-                        if(enmyCList[j].getSt()==1 ||
-                           enmyCList[j].getSt()==2 ||
-                           enmyCList[j].getSt()==5 ||
-                           enmyCList[j].getSt()==6 ||
-                           enmyCList[j].getSt()==7)
+                        if(enmyCList[j].getSt()==MyEnemyC.stIdo ||
+                           enmyCList[j].getSt()==MyEnemyC.stAtk ||
+                           enmyCList[j].getSt()==MyEnemyC.stPrsU ||
+                           enmyCList[j].getSt()==MyEnemyC.stPrsS ||
+                           enmyCList[j].getSt()==MyEnemyC.stPrsD)
                         {
                             Vector3 vec = enmyCList[j].getHitPos() - tamaList[i].getHitPos();
                             float len = Vector3.Length(vec);
@@ -704,9 +704,9 @@ namespace ActGame
                                     enmyCList[j].setRotDame(tamaList[i].getRot());
                                 }
 
-                                tamaList[i].setSt(0);tamaList[i].moveStNot();
+                                tamaList[i].setSt(MyTama.stNot);tamaList[i].moveStNot();
 
-                                enmyCList[j].setSt(3);enmyCList[j].moveStDame(enmyCSeList);
+                                enmyCList[j].setSt(MyEnemyC.stDame);enmyCList[j].moveStDame(enmyCSeList);
 
                                 MyBomT t = new MyBomT();
                                 t.setPos(tamaList[i].getPos());
@@ -723,16 +723,16 @@ namespace ActGame
         //自機と敵
         private void moveHitPlyrEnemy(MyKey aKey)
         {
-            if(plyr.getSt()==1 ||
-               plyr.getSt()==2 ||
-               plyr.getSt()==3)
+            if(plyr.getSt()==MyPlayer.stTati ||
+               plyr.getSt()==MyPlayer.stJump ||
+               plyr.getSt()==MyPlayer.stIdo)
             {
                 //=========
                 //タイプAと自機
                 //=========
-                for(int i=0; i<enmyAList.Count && plyr.getSt()!=5; i++)
+                for(int i=0; i<enmyAList.Count && plyr.getSt()!=MyPlayer.stDame; i++)
                 {
-                    if(enmyAList[i].getSt()==2)
+                    if(enmyAList[i].getSt()==MyEnemyA.stAtk)
                     {
                         Vector3 vec = plyr.getHitPos()-enmyAList[i].getHitPos();
                         float len = Vector3.Length(vec);
@@ -744,14 +744,14 @@ namespace ActGame
                                 plyr.setRotDame(enmyAList[i].getRot());
                             }
 
-                            plyr.setSt(5);plyr.moveStDame(aKey, plyrSeList);
+                            plyr.setSt(MyPlayer.stDame);plyr.moveStDame(aKey, plyrSeList);
 
                             MyBomR r = new MyBomR();
                             r.setPos(plyr.getPos());
                             r.init();
                             bomRList.Add(r);
 
-                            plyrSeList[1].play();//自機がダメージを受けた音
+                            plyrSeList[MyPlayer.seDame].play();//自機がダメージを受けた音
                         }
                     }
                 }
@@ -759,9 +759,9 @@ namespace ActGame
                 //=========
                 //タイプBと自機
                 //=========
-                for(int i=0; i<enmyBList.Count && plyr.getSt()!=5; i++)
+                for(int i=0; i<enmyBList.Count && plyr.getSt()!=MyPlayer.stDame; i++)
                 {
-                    if(enmyBList[i].getSt()==3)
+                    if(enmyBList[i].getSt()==MyEnemyB.stAtk)
                     {
                         Vector3 vec = plyr.getHitPos()-enmyBList[i].getHitPos();
                         float len = Vector3.Length(vec);
@@ -773,14 +773,14 @@ namespace ActGame
                                 plyr.setRotDame(enmyBList[i].getRot());
                             }
 
-                            plyr.setSt(5);plyr.moveStDame(aKey, plyrSeList);
+                            plyr.setSt(MyPlayer.stDame);plyr.moveStDame(aKey, plyrSeList);
 
                             MyBomR r = new MyBomR();
                             r.setPos(plyr.getPos());
                             r.init();
                             bomRList.Add(r);
 
-                            plyrSeList[1].play();//自機がダメージを受けた音
+                            plyrSeList[MyPlayer.seDame].play();//自機がダメージを受けた音
                         }
                     }
                 }
@@ -788,12 +788,12 @@ namespace ActGame
                 //=========
                 //タイプCと自機
                 //=========
-                for(int i=0; i<enmyCList.Count && plyr.getSt()!=5; i++)
+                for(int i=0; i<enmyCList.Count && plyr.getSt()!=MyPlayer.stDame; i++)
                 {
-                    if(enmyCList[i].getSt()==2 ||
-                       enmyCList[i].getSt()==6 ||
-                       enmyCList[i].getSt()==7 ||
-                       enmyCList[i].getSt()==8)
+                    if(enmyCList[i].getSt()==MyEnemyC.stAtk ||
+                       enmyCList[i].getSt()==MyEnemyC.stPrsS ||
+                       enmyCList[i].getSt()==MyEnemyC.stPrsD ||
+                       enmyCList[i].getSt()==MyEnemyC.stPrsP)
                     {
                         Vector3 vec = plyr.getHitPos()-enmyCList[i].getHitPos();
                         float len = Vector3.Length(vec);
@@ -805,14 +805,14 @@ namespace ActGame
                                 plyr.setRotDame(enmyCList[i].getRot());
                             }
 
-                            plyr.setSt(5);plyr.moveStDame(aKey, plyrSeList);
+                            plyr.setSt(MyPlayer.stDame);plyr.moveStDame(aKey, plyrSeList);
 
                             MyBomR r = new MyBomR();
                             r.setPos(plyr.getPos());
                             r.init();
                             bomRList.Add(r);
 
-                            plyrSeList[1].play();//自機がダメージを受けた音
+                            plyrSeList[MyPlayer.seDame].play();//自機がダメージを受けた音
                         }
                     }
                 }
@@ -1029,15 +1029,15 @@ namespace ActGame
                 Vector3 len = enmy.getPos() - plyr.getPos();
                 len.Y=0;
                 float d = Vector3.Length(len);
-                if(d<enmy.getHitROdrk() && enmy.getSt()==4)
+                if(d<enmy.getHitROdrk() && enmy.getSt()==MyEnemyA.stNeru)
                 {
-                    enmy.setSt(5);enmy.moveStOdrk(enmyASeList);
-                    enmyASeList[1].play();//エネミーＡが近付いたときの音
+                    enmy.setSt(MyEnemyA.stOdrk);enmy.moveStOdrk(enmyASeList);
+                    enmyASeList[MyEnemyA.seJump].play();//エネミーＡが近付いたときの音
                 }
-                if(d<enmy.getHitRAtk() && enmy.getSt()==1)
+                if(d<enmy.getHitRAtk() && enmy.getSt()==MyEnemyA.stIdo)
                 {
-                    enmy.setSt(2);enmy.moveStAtk(enmyASeList);
-                    enmyASeList[1].play();//エネミーＡが近付いたときの音
+                    enmy.setSt(MyEnemyA.stAtk);enmy.moveStAtk(enmyASeList);
+                    enmyASeList[MyEnemyA.seJump].play();//エネミーＡが近付いたときの音
                 }
             }
 
@@ -1050,14 +1050,14 @@ namespace ActGame
                 Vector3 len = enmy.getPos() - plyr.getPos();
                 len.Y=0;
                 float d = Vector3.Length(len);
-                if(d<enmy.getHitRIdo() && enmy.getSt()==1)
+                if(d<enmy.getHitRIdo() && enmy.getSt()==MyEnemyB.stStp)
                 {
-                    enmy.setSt(2);enmy.moveStIdo();
+                    enmy.setSt(MyEnemyB.stIdo);enmy.moveStIdo();
                     enmyBSeList[0].play();//エネミーＢが動いたときの音
                 }
-                if(d<enmy.getHitRAtk() && enmy.getSt()==2)
+                if(d<enmy.getHitRAtk() && enmy.getSt()==MyEnemyB.stIdo)
                 {
-                    enmy.setSt(3);enmy.moveStAtk();
+                    enmy.setSt(MyEnemyB.stAtk);enmy.moveStAtk();
                 }
             }
 
@@ -1077,28 +1077,28 @@ namespace ActGame
                 //0:パトロールエリア
                 //1:待機エリア
                 //====================
-                if(enmy.getStAi()==0)//パトロールエリアの処理
+                if(enmy.getStAi()==MyEnemyC.stAiNor)//パトロールエリアの処理
                 {
                     if(d<enmy.getHitRAtk()){
-                        if(enmy.getSt()==1 ||
-                           enmy.getSt()==11){
+                        if(enmy.getSt()==MyEnemyC.stIdo ||
+                           enmy.getSt()==MyEnemyC.stTati){
                             enmy.setRot(Vector3.Normalize(len));
-                            enmy.setSt(2);enmy.moveStAtk(enmyCSeList);
-                            enmyCSeList[0].play();//エネミーＣが攻撃したときの音
+                            enmy.setSt(MyEnemyC.stAtk);enmy.moveStAtk(enmyCSeList);
+                            enmyCSeList[MyEnemyC.seAtk].play();//エネミーＣが攻撃したときの音
                         }
                     }else{
-                        if(enmy.getSt()==11){
+                        if(enmy.getSt()==MyEnemyC.stTati){
                             enmy.setRot(Vector3.Normalize(len));
-                            enmy.setSt(1);enmy.moveStIdo(enmyCSeList);
+                            enmy.setSt(MyEnemyC.stIdo);enmy.moveStIdo(enmyCSeList);
                         }
-                        if(enmy.getSt()==1){
+                        if(enmy.getSt()==MyEnemyC.stIdo){
                             enmy.setRot(Vector3.Normalize(len));
                         }
                     }
-                }else if(enmy.getSt()==11)//待機エリアの処理
+                }else if(enmy.getSt()==MyEnemyC.stTati)//待機エリアの処理
                 {
-                    enmy.setPosTarPrsU(plyr.getPos()); enmy.setSt(5);enmy.moveStPrsU(enmyCSeList);
-                    enmyCSeList[4].play();//エネミーＣが攻撃したときの音
+                    enmy.setPosTarPrsU(plyr.getPos()); enmy.setSt(MyEnemyC.stPrsU);enmy.moveStPrsU(enmyCSeList);
+                    enmyCSeList[MyEnemyC.sePrsido].play();//エネミーＣが攻撃したときの音
                 }
             }
         }
@@ -1382,7 +1382,7 @@ namespace ActGame
             kabeList[0].setTo();
             kabeList[1].setTo();
 
-            cam.setSt(3);	//カメラステート→追尾状態
+            cam.setSt(MyCam.stYtoT);	//カメラステート→追尾状態
             cam.move();
         }
         private void initMap2()
@@ -1400,7 +1400,7 @@ namespace ActGame
             kabeList[2].setTo();
             kabeList[3].setTo();
 
-            cam.setSt(4);	//カメラステート→追尾状態
+            cam.setSt(MyCam.stTtoY);	//カメラステート→追尾状態
             cam.move();
         }
         private void initMap3()
@@ -1418,7 +1418,7 @@ namespace ActGame
             kabeList[4].setTo();
             kabeList[5].setTo();
 
-            cam.setSt(3);	//カメラステート→追尾状態
+            cam.setSt(MyCam.stYtoT);	//カメラステート→追尾状態
             cam.move();
         }
         private void initMap4()
@@ -1436,7 +1436,7 @@ namespace ActGame
             kabeList[6].setTo();
             kabeList[7].setTo();
 
-            cam.setSt(4);	//カメラステート→追尾状態
+            cam.setSt(MyCam.stTtoY);	//カメラステート→追尾状態
 
             cam.move();
         }
@@ -1453,7 +1453,7 @@ namespace ActGame
             //壁の設置
             kabeList[8].setTo();
 
-            cam.setSt(6);	//カメラステート変更
+            cam.setSt(MyCam.stYtoB);	//カメラステート変更
 
             cam.move();
 
@@ -1477,15 +1477,15 @@ namespace ActGame
             //=====
             //壁
             //=====
-            initTate( 1,1000,    0,   50);
-            initYoko( 2,  50, 1000, 1100);
-            initTate( 2,1100, 1050, 1150);
-            initYoko( 1,1050, 1000, 1100);
-            initTate( 1,2100, 1050, 1150);
-            initYoko( 2,1150, 2100, 2250);
-            initTate( 2,2250, 2150, 2250);
-            initYoko( 1,2150, 2100, 2250);
-            initTate( 1,3250, 2150, 2250);
+            initTate(MyKabe.stDw, 1000,    0,   50);
+            initYoko(MyKabe.stUp,   50, 1000, 1100);
+            initTate(MyKabe.stUp, 1100, 1050, 1150);
+            initYoko(MyKabe.stDw, 1050, 1000, 1100);
+            initTate(MyKabe.stDw, 2100, 1050, 1150);
+            initYoko(MyKabe.stUp, 1150, 2100, 2250);
+            initTate(MyKabe.stUp, 2250, 2150, 2250);
+            initYoko(MyKabe.stDw, 2150, 2100, 2250);
+            initTate(MyKabe.stDw, 3250, 2150, 2250);
         }
 
         public void init()
@@ -1495,7 +1495,7 @@ namespace ActGame
                 return;
             }
 
-            fade.init(1, -5.0f, 30);
+            fade.init(MyFade.stBlack, -5.0f, 30);
             kuri.init();
             plyr.init();
             plyr.setPos(new Vector3(0, 0, 25));

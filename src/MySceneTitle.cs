@@ -41,7 +41,7 @@ namespace ActGame
 			title.init();
 			taxis.init();
 			
-			fade.init(1 ,-10.0f ,30 );
+			fade.init(MyFade.stBlack ,-10.0f ,30 );
 			setSt(stFIn);
 			bgm.playLoop();
 		}
@@ -70,7 +70,7 @@ namespace ActGame
 		{
 			if ( mStSub == stStart ) 
 			{
-				fade.init( 2 , -10.0f , 30 );
+				fade.init( MyFade.stBtoN , -10.0f , 30 );
 				nextStSub();
 			}
 			else if ( mStSub == 1 )
@@ -118,12 +118,12 @@ namespace ActGame
 		{
 			if ( mStSub == stStart )
 			{
-				fade.init(3 , -10.0f , 30);
+				fade.init(MyFade.stNtoB , -10.0f , 30);
 				nextStSub();
 			}
 			else if ( mStSub == 1 )
 			{
-				if ( fade.getSt() == 1 )
+				if ( fade.getSt() == MyFade.stBlack )
 				{
 					if ( taxis.getSt() == MyTAxis.stHaji )
 					{

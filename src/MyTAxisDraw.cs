@@ -11,7 +11,7 @@ namespace ActGame{
         }
 
         public void draw(Microsoft.DirectX.Direct3D.Device aD3dDev, MyTAxis aTAxis){
-            if (aTAxis.getSt() != 0){
+            if (aTAxis.getSt() != MyTAxis.stNot){
                 mMesh.draw(aD3dDev);
             }
         }
