@@ -18,10 +18,7 @@ namespace ActGame {
 		/// </summary>
 		/// <returns>ワールド変換行列</returns>
 		public Microsoft.DirectX.Matrix getMat() {
-			Microsoft.DirectX.Matrix s;
-
-			float size = mSize;
-			s = Microsoft.DirectX.Matrix.Scaling(size, size, size);
+			Microsoft.DirectX.Matrix s = Microsoft.DirectX.Matrix.Scaling(mSize, mSize, mSize);
 			s.M41 = mPos.X;
 			s.M42 = mPos.Y;
 			s.M43 = mPos.Z;
@@ -142,10 +139,7 @@ namespace ActGame {
 		/// </summary>
 		/// <returns>ワールド変換行列</returns>
 		public Microsoft.DirectX.Matrix getMat() {
-			Microsoft.DirectX.Matrix s;
-
-			float size = mSize;
-			s = Microsoft.DirectX.Matrix.Scaling(size, size, size);
+			Microsoft.DirectX.Matrix s = Microsoft.DirectX.Matrix.Scaling(mSize, mSize, mSize);
 			s.M41 = mPos.X;
 			s.M42 = mPos.Y;
 			s.M43 = mPos.Z;

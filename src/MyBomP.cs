@@ -24,9 +24,7 @@ class MyBomP : MySt{
   }
 
   public Matrix getMat(){
-    Matrix mat;
-    float sz = mSize;
-    mat = Matrix.Scaling(new Vector3(sz, sz, sz));
+    Matrix mat = Matrix.Scaling(new Vector3(mSize, mSize, mSize));
     mat.M41 = mPos.X;
     mat.M42 = mPos.Y;
     mat.M43 = mPos.Z;

@@ -204,9 +204,7 @@ namespace ActGame
 		}
 		public Matrix getMatHit()
 		{
-			Matrix hMat = new Matrix();
-			float hitR = mHitR;
-			hMat = Matrix.Scaling(hitR , hitR , hitR);
+			Matrix hMat = Matrix.Scaling(mHitR , mHitR , mHitR);
 			Vector3 hPos = getHitPos();
 			hMat.M41 = hPos.X;
 			hMat.M42 = hPos.Y;
@@ -216,46 +214,40 @@ namespace ActGame
 		}
 		public Matrix getMat()
 		{
-			Matrix mMat = new Matrix();
-			Matrix wMat = new Matrix();
-			float wsz  = mSize;
-			wMat = Matrix.Scaling( wsz , wsz , wsz );
-			Vector3 wVec = mRot;	wVec = Vector3.Normalize(wVec);
+			Matrix mat = new Matrix();
+			Matrix wMat = Matrix.Scaling( mSize , mSize , mSize );
+			Vector3 wVec = Vector3.Normalize(mRot);
 			Vector3 wVecY = new Vector3(0.0f , 1.0f , 0.0f);
 			Vector3 wVecX = Vector3.Cross(wVecY , wVec);wVecX= Vector3.Normalize(wVecX);
-			mMat.M11 = wVecX.X; mMat.M12 = wVecX.Y; mMat.M13 = wVecX.Z; mMat.M14 = 0.0f;
-			mMat.M21 = wVecY.X; mMat.M22 = wVecY.Y; mMat.M23 = wVecY.Z; mMat.M24 = 0.0f;
-			mMat.M31 = wVec.X ; mMat.M32 = wVec.Y ; mMat.M33 = wVec.Z ; mMat.M34 = 0.0f;
-			mMat.M41 = mPos.X;  mMat.M42 = mPos.Y;  mMat.M43 = mPos.Z;  mMat.M44 = 1.0f;
-			wMat.Multiply(mMat);
+			mat.M11 = wVecX.X; mat.M12 = wVecX.Y; mat.M13 = wVecX.Z; mat.M14 = 0.0f;
+			mat.M21 = wVecY.X; mat.M22 = wVecY.Y; mat.M23 = wVecY.Z; mat.M24 = 0.0f;
+			mat.M31 = wVec.X ; mat.M32 = wVec.Y ; mat.M33 = wVec.Z ; mat.M34 = 0.0f;
+			mat.M41 = mPos.X;  mat.M42 = mPos.Y;  mat.M43 = mPos.Z;  mat.M44 = 1.0f;
+			wMat.Multiply(mat);
 			return wMat;
 		}
 		public Matrix getMatKage()
 		{
-			Matrix mMat = new Matrix();
-			float wHosa = mKageSize;
-			mMat = Matrix.Scaling(wHosa , 1 ,wHosa);
-			mMat.M41 = mPos.X;  mMat.M42 = 0.05f;  mMat.M43 = mPos.Z;  mMat.M44 = 1.0f;
-			return mMat;
+			Matrix mat = Matrix.Scaling(mKageSize , 1 ,mKageSize);
+			mat.M41 = mPos.X;  mat.M42 = 0.05f;  mat.M43 = mPos.Z;  mat.M44 = 1.0f;
+			return mat;
 		}
 		public Matrix getMatKageAtk()
 		{
-			Matrix mMat = new Matrix();
-			Matrix wMat = new Matrix();
-			Matrix offMat = new Matrix();
+			Matrix mat = new Matrix();
 			
-			wMat = Matrix.Scaling(13.0f ,1.0f ,22.0f);
-			offMat = Matrix.Translation(0,0,-8.0f);
+			Matrix wMat = Matrix.Scaling(13.0f ,1.0f ,22.0f);
+			Matrix offMat = Matrix.Translation(0,0,-8.0f);
 			wMat.Multiply(offMat);
 
-			Vector3 wVec = mRot;	wVec = Vector3.Normalize(wVec);
+			Vector3 wVec = Vector3.Normalize(mRot);
 			Vector3 wVecY = new Vector3(0.0f , 1.0f , 0.0f);
 			Vector3 wVecX = Vector3.Cross(wVecY , wVec);wVecX= Vector3.Normalize(wVecX);
-			mMat.M11 = wVecX.X; mMat.M12 = wVecX.Y; mMat.M13 = wVecX.Z; mMat.M14 = 0.0f;
-			mMat.M21 = wVecY.X; mMat.M22 = wVecY.Y; mMat.M23 = wVecY.Z; mMat.M24 = 0.0f;
-			mMat.M31 = wVec.X ; mMat.M32 = wVec.Y ; mMat.M33 = wVec.Z ; mMat.M34 = 0.0f;
-			mMat.M41 = mPos.X;  mMat.M42 = 0.05f;  mMat.M43 = mPos.Z;  mMat.M44 = 1.0f;
-			wMat.Multiply(mMat);
+			mat.M11 = wVecX.X; mat.M12 = wVecX.Y; mat.M13 = wVecX.Z; mat.M14 = 0.0f;
+			mat.M21 = wVecY.X; mat.M22 = wVecY.Y; mat.M23 = wVecY.Z; mat.M24 = 0.0f;
+			mat.M31 = wVec.X ; mat.M32 = wVec.Y ; mat.M33 = wVec.Z ; mat.M34 = 0.0f;
+			mat.M41 = mPos.X;  mat.M42 = 0.05f;  mat.M43 = mPos.Z;  mat.M44 = 1.0f;
+			wMat.Multiply(mat);
 			return wMat;
 		}
 		

@@ -18,9 +18,7 @@ namespace ActGame {
       return mAlpha;
     }
     public Matrix getMat() {
-      Matrix mat;
-      float i = 1.0f;
-      mat = Matrix.Scaling(i, i, i);
+      Matrix mat = Matrix.Scaling(1.0f, 1.0f, 1.0f);
       mat.M41 = mPos.X;
       mat.M42 = mPos.Y;
       mat.M43 = mPos.Z;
@@ -28,9 +26,7 @@ namespace ActGame {
       return mat;
     }
     public Matrix getMatCam() {
-      Matrix mat;
-      float i = 1.0f;
-      mat = Matrix.Scaling(i, i, i);
+      Matrix mat = Matrix.Scaling(1.0f, 1.0f, 1.0f);
       mat.M41 = mPos.X;
       mat.M42 = mPos.Y;
       mat.M43 = -mPos.Z;

@@ -23,14 +23,12 @@ namespace ActGame {
 		/// <returns>ワールド変換行列</returns>
 		public Microsoft.DirectX.Matrix getMat() {
 			Microsoft.DirectX.Matrix m = new Microsoft.DirectX.Matrix();
-			Microsoft.DirectX.Matrix t = new Microsoft.DirectX.Matrix();
 
 			// 大きさ
-			t = Microsoft.DirectX.Matrix.Scaling(mSize-0.5f, mH, mW);
+			Microsoft.DirectX.Matrix t = Microsoft.DirectX.Matrix.Scaling(mSize-0.5f, mH, mW);
 
 			// 回転
-			Microsoft.DirectX.Vector3 dir = mRot; // 向きベクトル
-			dir = Microsoft.DirectX.Vector3.Normalize(dir);
+			Microsoft.DirectX.Vector3 dir = Microsoft.DirectX.Vector3.Normalize(mRot); // 向きベクトル
 			Microsoft.DirectX.Vector3 up  = new Microsoft.DirectX.Vector3(0, 1, 0); // 上ベクトル
 			Microsoft.DirectX.Vector3 side = Microsoft.DirectX.Vector3.Cross(up, dir); // 横ベクトル
 			side = Microsoft.DirectX.Vector3.Normalize(side);
@@ -174,7 +172,7 @@ namespace ActGame {
 					break;
 				case 1:
 					mCount++;
-					mPos.Y = MyMath.line(0f,(float)mCntTo,-mH,0f,mCount);
+					mPos.Y = MyMath.line(0f,mCntTo,-mH,0f,mCount);
 					if (mCount > mCntTo) {
 						setSt(stUp);
 						moveStUp();
@@ -194,7 +192,7 @@ namespace ActGame {
 					break;
 				case 1:
 					mCount++;
-					mPos.Y = MyMath.line(0f,(float)mCntTo,0f,-mH,mCount);
+					mPos.Y = MyMath.line(0f,mCntTo,0f,-mH,mCount);
 					if (mCount > mCntTo) {
 						setSt(stDw);
 						moveStDw();

@@ -17,8 +17,7 @@ class MyMath{
     if(x21 < TINY){
       return aY1;
     }else{
-      float rslt = (aY2 - aY1)/(aX2 - aX1)*(aX - aX1) + aY1;
-      return rslt;
+      return (aY2 - aY1)/(aX2 - aX1)*(aX - aX1) + aY1;
     }
   }
 }}

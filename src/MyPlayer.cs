@@ -71,9 +71,7 @@ namespace ActGame {
     }
 
     public Matrix getMatHit() {
-      Matrix matHit;
-      float i = mHitR;
-      matHit = Matrix.Scaling(i, i, i);
+      Matrix matHit = Matrix.Scaling(mHitR, mHitR, mHitR);
       Vector3 hitPos = getHitPos();
       matHit.M41 = hitPos.X;
       matHit.M42 = hitPos.Y;
@@ -83,8 +81,7 @@ namespace ActGame {
     }
     public Matrix getMat() {
       Matrix mat = new Matrix();
-      Vector3 vec3Z = mRot;
-      vec3Z = Vector3.Normalize(vec3Z);
+      Vector3 vec3Z = Vector3.Normalize(mRot);
       Vector3 vec3Y = new Vector3(0.0f, 1.0f, 0.0f);
       Vector3 vec3X = Vector3.Cross(vec3Y, vec3Z);
       vec3X = Vector3.Normalize(vec3X);
@@ -115,9 +112,7 @@ namespace ActGame {
     }
 
     public Matrix getMatKage() {
-      Matrix mat = new Matrix();
-      float i = mKageSize;
-      mat = Matrix.Scaling(i, 1.0f, i);
+      Matrix mat = Matrix.Scaling(mKageSize, 1.0f, mKageSize);
       mat.M41 = mPos.X;
       mat.M42 = 0.05f;
       mat.M43 = mPos.Z;

@@ -11,10 +11,7 @@ namespace ActGame {
     Vector3 mPos;
 
     public Matrix getMat() {
-      Matrix mat = new Matrix();
-      float i;
-      i = mSize;
-      mat = Matrix.Scaling(i, i, i);
+      Matrix mat = Matrix.Scaling(mSize, mSize, mSize);
       mat.M41 = mPos.X;
       mat.M42 = mPos.Y;
       mat.M43 = mPos.Z;

@@ -43,15 +43,11 @@ class MyTama : MySt{
   }
 
   public Vector3 getHitPos(){
-    Vector3 pos = mPos;
-
-    return pos;
+    return mPos;
   }
 
   public Matrix getMatHit(){
-    Matrix mat;
-    float sz = mHitR;
-    mat = Matrix.Scaling(new Vector3(sz, sz, sz));
+    Matrix mat = Matrix.Scaling(new Vector3(mHitR, mHitR, mHitR));
     Vector3 pos = getHitPos();
     mat.M41 = pos.X;
     mat.M42 = pos.Y;
@@ -64,18 +60,13 @@ class MyTama : MySt{
   public Matrix getMat(){
     Matrix mat = new Matrix();
 
-    Matrix sclMat = new Matrix();
-    Matrix rotAngMat = new Matrix();
-    
-    float sz = mSize;
-    sclMat = Matrix.Scaling(new Vector3(sz, sz, sz));
+    Matrix sclMat = Matrix.Scaling(new Vector3(mSize, mSize, mSize));
 
-    rotAngMat = Matrix.RotationZ(MyMath.ToRadian(mAng));
+    Matrix rotAngMat = Matrix.RotationZ(MyMath.ToRadian(mAng));
 
     sclMat.Multiply(rotAngMat);
 
-    Vector3 rot = mRot;
-    rot = Vector3.Normalize(rot);
+    Vector3 rot = Vector3.Normalize(mRot);
     Vector3 vecY = new Vector3(0.0f , 1.0f , 0.0f);
     Vector3 vecX = Vector3.Cross(vecY, rot);
     vecX = Vector3.Normalize(vecX);
