@@ -37,14 +37,12 @@ class MyCam : MySt{
 
     case stYoko:
 
-      Vector3 p1;
-      p1 = aPlyrPos;
+      Vector3 p1 = aPlyrPos;
       p1.X += 30.0f;
       p1.Z -= 60.0f;
       p1.Y += 60.0f;
 
-      Vector3 t1;
-      t1 = aPlyrPos;
+      Vector3 t1 = aPlyrPos;
       t1.X += 30.0f;
       t1.Y += 15.0f;
 
@@ -53,13 +51,11 @@ class MyCam : MySt{
       break;
     case stTate:
 
-      Vector3 p2;
-      p2 = aPlyrPos;
+      Vector3 p2 = aPlyrPos;
       p2.Z -= 70.0f;
       p2.Y += 20.0f;
 
-      Vector3 t2;
-      t2 = aPlyrPos;
+      Vector3 t2 = aPlyrPos;
       t2.Y += 20.0f;
 
       mat = Matrix.LookAtLH(p2 ,t2 , new Vector3(0.0f , 1.0f , 0.0f));
@@ -68,24 +64,20 @@ class MyCam : MySt{
 
     case stYtoT:
 
-      Vector3 p1Y;
-      p1Y = aPlyrPos;
+      Vector3 p1Y = aPlyrPos;
       p1Y.X += 30.0f;
       p1Y.Z -= 60.0f;
       p1Y.Y += 60.0f;
 
-      Vector3 t1Y;
-      t1Y = aPlyrPos;
+      Vector3 t1Y = aPlyrPos;
       t1Y.X += 30.0f;
       t1Y.Y += 15.0f;
 
-      Vector3 p2T;
-      p2T = aPlyrPos;
+      Vector3 p2T = aPlyrPos;
       p2T.Z -= 70.0f;
       p2T.Y += 20.0f;
 
-      Vector3 t2T;
-      t2T = aPlyrPos;
+      Vector3 t2T = aPlyrPos;
       t2T.Y += 20.0f;
 
       Vector3 p;
@@ -104,35 +96,31 @@ class MyCam : MySt{
 
     case stTtoY:
 
-      Vector3 p1X;
-      p1X = aPlyrPos;
-      p1X.X += 30.0f;
-      p1X.Z -= 60.0f;
-      p1X.Y += 60.0f;
+      Vector3 p1YY = aPlyrPos;
+      p1YY.X += 30.0f;
+      p1YY.Z -= 60.0f;
+      p1YY.Y += 60.0f;
 
-      Vector3 t1X;
-      t1X = aPlyrPos;
-      t1X.X += 30.0f;
-      t1X.Y += 15.0f;
+      Vector3 t1YY = aPlyrPos;
+      t1YY.X += 30.0f;
+      t1YY.Y += 15.0f;
 
-      Vector3 p2Y;
-      p2Y = aPlyrPos;
-      p2Y.Z -= 70.0f;
-      p2Y.Y += 20.0f;
+      Vector3 p2TY = aPlyrPos;
+      p2TY.Z -= 70.0f;
+      p2TY.Y += 20.0f;
 
-      Vector3 t2Y;
-      t2Y = aPlyrPos;
-      t2Y.Y += 20.0f;
+      Vector3 t2TY = aPlyrPos;
+      t2TY.Y += 20.0f;
 
       Vector3 pY;
-      pY.X = MyMath.line(0.0f, mCntTo, p2Y.X, p1X.X, mCount);
-      pY.Y = MyMath.line(0.0f, mCntTo, p2Y.Y, p1X.Y, mCount);
-      pY.Z = MyMath.line(0.0f, mCntTo, p2Y.Z, p1X.Z, mCount);
+      pY.X = MyMath.line(0.0f, mCntTo, p2TY.X, p1YY.X, mCount);
+      pY.Y = MyMath.line(0.0f, mCntTo, p2TY.Y, p1YY.Y, mCount);
+      pY.Z = MyMath.line(0.0f, mCntTo, p2TY.Z, p1YY.Z, mCount);
 
       Vector3 tY;
-      tY.X = MyMath.line(0.0f, mCntTo, t2Y.X, t1X.X, mCount);
-      tY.Y = MyMath.line(0.0f, mCntTo, t2Y.Y, t1X.Y, mCount);
-      tY.Z = MyMath.line(0.0f, mCntTo, t2Y.Z, t1X.Z, mCount);
+      tY.X = MyMath.line(0.0f, mCntTo, t2TY.X, t1YY.X, mCount);
+      tY.Y = MyMath.line(0.0f, mCntTo, t2TY.Y, t1YY.Y, mCount);
+      tY.Z = MyMath.line(0.0f, mCntTo, t2TY.Z, t1YY.Z, mCount);
 
       mat = Matrix.LookAtLH(pY ,tY , new Vector3(0.0f , 1.0f , 0.0f));
 
@@ -140,13 +128,11 @@ class MyCam : MySt{
 
     case stBoss:
 
-      Vector3 p2B;
-      p2B = aPlyrPos;
+      Vector3 p2B = aPlyrPos;
       p2B.Z -= 70.0f;
       p2B.Y += 20.0f;
 
-      Vector3 t2B;
-      t2B = aPlyrPos;
+      Vector3 t2B = aPlyrPos;
       t2B.Y += 20.0f;
 
       mat = Matrix.LookAtLH(p2B ,t2B , new Vector3(0.0f , 1.0f , 0.0f));
@@ -155,24 +141,20 @@ class MyCam : MySt{
 
     case stYtoB:
 
-      Vector3 p1YB;
-      p1YB = aPlyrPos;
+      Vector3 p1YB = aPlyrPos;
       p1YB.X += 30.0f;
       p1YB.Z -= 60.0f;
       p1YB.Y += 60.0f;
 
-      Vector3 t1YB;
-      t1YB = aPlyrPos;
+      Vector3 t1YB = aPlyrPos;
       t1YB.X += 30.0f;
       t1YB.Y += 15.0f;
 
-      Vector3 p2TB;
-      p2TB = aPlyrPos;
+      Vector3 p2TB = aPlyrPos;
       p2TB.Z -= 70.0f;
       p2TB.Y += 20.0f;
 
-      Vector3 t2TB;
-      t2TB = aPlyrPos;
+      Vector3 t2TB = aPlyrPos;
       t2TB.Y += 20.0f;
 
       Vector3 pB;
@@ -191,12 +173,10 @@ class MyCam : MySt{
 
     case stKuri:
 
-      Vector3 tarKuri;
-      tarKuri = aPlyrPos;
+      Vector3 tarKuri = aPlyrPos;
       tarKuri.Y += mTarYKuri;
 
-      Vector3 posKuri;
-      posKuri = aPlyrPos;
+      Vector3 posKuri = aPlyrPos;
       posKuri.Y += mPosYKuri;
       posKuri.X += mLen*((float)Math.Sin(MyMath.ToRadian(mAng)));
       posKuri.Z += mLen*((float)Math.Cos(MyMath.ToRadian(mAng)));
