@@ -77,16 +77,16 @@ class MyBomP : MySt{
         mMiniList[i].move();
       }
 
-      bool flag = false;
+      bool live = false;
 
       for(int i = 0; i < mMiniNum; i++){
         if(mMiniList[i].getSt() != MyBomPMini.stNot){
-          flag = true;
+          live = true;
           break;
         }
       }
 
-      if(!flag){//爆発の粒が全て消えたら。
+      if(!live){//爆発の粒が全て消えたら。
         setSt(stNot);
         moveStNot();
       }

@@ -12,9 +12,9 @@ namespace ActGame{
 
         public void draw(Microsoft.DirectX.Direct3D.Device aD3dDev, MyBomP aBomP){
             if (aBomP.getSt() != MyBomP.stNot){
-                Microsoft.DirectX.Matrix mat0 = aBomP.getMat();
+                Microsoft.DirectX.Matrix mat = aBomP.getMat();
                 for (int i = 0; i < aBomP.mMiniList.Count; i++){
-                    aD3dDev.Transform.World = aBomP.mMiniList[i].getMat() * mat0;
+                    aD3dDev.Transform.World = aBomP.mMiniList[i].getMat() * mat;
                     mMesh.draw(aD3dDev);
                 }
             }

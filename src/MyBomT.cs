@@ -158,14 +158,14 @@ namespace ActGame {
                     mMiniList[i].move();
                 }
 
-                bool fFlg = false;
+                bool live = false;
                 for (int i = 0; i < mMiniNum; i++) {
                     if (mMiniList[i].getSt() != MyBomTMini.stNot) {
-                        fFlg = true;
+                        live = true;
                         break;
                     }
                 }
-                if (!fFlg) {
+                if (!live) {
                     setSt(stNot);
                     moveStNot();
                 }

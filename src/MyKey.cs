@@ -10,7 +10,7 @@ class MyKey{
   int[] ofKey = new int[keysize];
   int[] pvKey = new int[keysize];
 
-  public int keyUp   ;
+  public int keyUp = 0;
   public int keyDn = 1;
   public int keyLt = 2;
   public int keyRt = 3;

@@ -220,7 +220,7 @@ namespace ActGame {
 			Microsoft.DirectX.Matrix viewMat = 
 				Microsoft.DirectX.Matrix.LookAtLH(
 				new Microsoft.DirectX.Vector3(0.0f, 20f, -100f), 
-				new Microsoft.DirectX.Vector3(0f, 30f, 00.0f), 
+				new Microsoft.DirectX.Vector3(0f, 30f, 0.0f), 
 				new Microsoft.DirectX.Vector3(0.0f, 1f, 0.0f));
 
 			aD3dDev.Transform.View = viewMat;

@@ -10,14 +10,14 @@ namespace ActGame {
     static void Main() {
       Application.EnableVisualStyles();
       Application.SetCompatibleTextRenderingDefault(false);
-      using (FrmMain my = new FrmMain()) {
-        if (my.initGrp() == false) {
+      using (FrmMain frm = new FrmMain()) {
+        if (frm.initGrp() == false) {
           MessageBox.Show("初期化に失敗しました、終了します。");
           return;
         }
-        my.Show();
-        while (my.Created) {
-          my.Render();
+        frm.Show();
+        while (frm.Created) {
+          frm.Render();
           Application.DoEvents();
         }
       }
